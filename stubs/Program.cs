@@ -1,4 +1,4 @@
-// Stand-in for the game and its assemblies, written from the mod's calls.
+// Stand-in for the game and its assemblies.
 using System;
 using System.IO;
 using System.Linq;
@@ -70,12 +70,12 @@ namespace Verse
         public int x, y, z;
         public IntVec3(int x, int y, int z) { this.x = x; this.y = y; this.z = z; }
         public bool IsValid => !Equals(Invalid);
-        public bool InBounds(Map map) => x >= 0 && x < map.Size.x && z >= 0 && z < map.Size.z;
         public Vector3 ToVector3Shifted() => new Vector3 { x = x + 0.5f, y = y, z = z + 0.5f };
         public override string ToString() => $"({x}, {y}, {z})";
     }
 
     public class Map { public IntVec3 Size; }
+    public static class GenGrid { public static bool InBounds(this IntVec3 c, Map map) => c.x >= 0 && c.x < map.Size.x && c.z >= 0 && c.z < map.Size.z; }
     public class MessageTypeDef { }
     public class Thing { public IntVec3 Position; public Map Map; public string LabelShort; public bool Spawned => Map != null; }
     public class Pawn_StanceTracker { public bool busy; public void CancelBusyStanceSoft() => busy = false; }

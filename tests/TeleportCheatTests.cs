@@ -1,4 +1,3 @@
-using System;
 using Verse;
 using Xunit;
 
@@ -17,7 +16,7 @@ public class TeleportCheatTests
         var steel = new Thing { LabelShort = "Steel", Map = map };
         var pawn = new Pawn { Map = map, CurJob = "Mine", stances = new Pawn_StanceTracker { busy = true } };
         var output = new System.IO.StringWriter();
-        Console.SetOut(output);
+        System.Console.SetOut(output);
         Start();
         Click(steel); Click(7, 9);
         Click(pawn); Click(3, 4);
