@@ -57,7 +57,7 @@ namespace TeleportCheatMod
                     // IsValid rejects the invalid-cell marker, and InBounds keeps the cell inside
                     // the thing's map. For example, on a 250 by 250 map, the cell (260, 0, 5)
                     // fails and no move happens.
-                    if (destination.IsValid && destination.InBounds(thingToMove.Map))
+                    if (thingToMove.Spawned && destination.IsValid && destination.InBounds(thingToMove.Map))
                     {
                         // Move the thing to the chosen cell
                         thingToMove.Position = destination;

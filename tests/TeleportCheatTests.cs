@@ -35,7 +35,7 @@ public class TeleportCheatTests
         Start();
         Click(medicine); Click(5, 5);
         Click(null); Click(steel); Click(260, 5); Click(5, 5);
-        Click(steel); Find.Targeter.Click(new LocalTargetInfo(IntVec3.Invalid)); Click(5, 5);
+        Click(steel); steel.Map = null; Click(5, 5);
         Click(pawn); Click(5, 5);
         Assert.Equal(new[] { default, default, new IntVec3(5, 0, 5) }, new[] { medicine.Position, steel.Position, pawn.Position });
     }
